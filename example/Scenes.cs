@@ -61,6 +61,8 @@ public static partial class Program {
 		GameObject handTargets = Make("HandTargets", player);
 		ik._rightHandIkTarget = Make("RightHandTarget", handTargets).transform;
 		ik._leftHandIkTarget = Make("LeftHandTarget", handTargets).transform;
+		ik._rightHandIkTarget.position = new Vector3(0.3f, 1.3f, 0.4f);
+		ik._leftHandIkTarget.position = new Vector3(0, 1.3f, 0.5f);
 
 		Wire(shooting, "_pistolAnimator", Add<Animator>("Pistol", player));
 		shooting._weaponAnimator = Add<Animator>("Weapon", player);

@@ -40,6 +40,19 @@ public class ActivateThis : MonoBehaviour {
 	public AudioListener[] SoundListener;
 
 	/// <summary>
+	/// Back in the Main Menu after Next in Gameplay, moves on to the next level.
+	/// </summary>
+	void Start () {
+
+		if(Application.loadedLevelName == "Main Menu" && Gamemanager._nextLevel){
+			Gamemanager._nextLevel = false;
+			PlayerPrefs.SetInt("Level",PlayerPrefs.GetInt("Level",0)+1);
+			Loading.SetActive(true);
+			Application.LoadLevel("Gameplay");
+		}
+	}
+
+	/// <summary>
 	/// Runs every frame, copying each screen's active state onto its item group. The Gameplay
 	/// references are hidden from the inspector but must be assigned before this runs in that
 	/// scene.

@@ -39,7 +39,7 @@ public class IkHandler : MonoBehaviour {
 		_localAnimationsHandler = GetComponent<HandleAnimations>();
 		_localIputHandler = GetComponent<InputHandler>();
 	}	
-	void Sample(){
+	void Update(){
 	// Code written for IK shoulder manipulation
 		if(!_states._gunEquipped || _localAnimationsHandler._currentBaseState.IsName("Break Neck"))
 			return;

@@ -15,7 +15,7 @@ public abstract class SceneTest {
 
 	protected SceneTest() {
 		PlayerPrefs.DeleteAll();
-		AudioListener.volume = 1;
+		AudioListener.volume = Time.timeScale = 1;
 		Gamemanager._nextLevel = false;
 		Program.Start();
 	}
