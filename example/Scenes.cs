@@ -53,7 +53,7 @@ public static partial class Program {
 		audio._animatorAudioSource = Add<AudioSource>("AnimatorAudio", player);
 		Wire(audio, "_audioShots", Clips("Empty_Gun", "ReloadGun", "Aim", "Shoot"), "_playerFootStepClips", Clips("Step1", "Step2", "Step3"),
 			"_hitClips", Clips("Hit1", "Hit2"), "_punchSound", Clips("Punch")[0], "_neckBreakAudioClip", Clips("NeckBreak")[0],
-			"_crochingSoundThreshold", 0.03f, "_walkingSoundThreshold", 0.02f, "_runningThreshold", 0.01f);
+			"_crochingSoundThreshold", 0.025f, "_walkingSoundThreshold", 0.015f, "_runningThreshold", 0.005f);
 
 		ik._weaponHolder = Make("WeaponHolder", player).transform;
 		ik._rightShoulder = Make("RightShoulder", player).transform;

@@ -33,6 +33,11 @@ public abstract class SceneTest {
 		return Run(new[] { "load Gameplay", "step" }.Concat(commands).ToArray());
 	}
 
+	// A call of a Gamemanager method, as a button of the Gameplay scene makes it.
+	protected static string Manager(string methodAndArgs) => "call GameManager Gamemanager " + methodAndArgs;
+	protected static readonly string ObjectiveOk = Manager("OnObjectiveOK");
+
+	protected static bool On(string name) => Find(name).activeSelf;
 	protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
 	protected static T Get<T>(string name) where T : Component => Find(name).GetComponent<T>();
 }
