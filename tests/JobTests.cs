@@ -191,18 +191,18 @@ public class JobTests : SceneTest {
 
 	[Fact]
 	public void TheAnimatorGetsThePlayerStateEachFrame() {
-		Gameplay(0, ObjectiveOk, "set Player StateManager _vertical 0.3", "set Player StateManager _crouching true",
-			"set Player StateManager _aiming true", "call Player Animator SetBool Reloading true", "step");
+		Gameplay(0, ObjectiveOk, State("_vertical 0.3"), State("_crouching true"),
+			State("_aiming true"), "call Player Animator SetBool Reloading true", "step");
 		Animator animator = Get<Animator>("Player");
 		StateManager states = Get<StateManager>("Player");
 		Assert.True(animator.GetBool(AnimatorHashes._crouching) && animator.GetBool(AnimatorHashes._aim) && states._reloading);
 		Assert.Equal(0.5f, animator.GetFloat(AnimatorHashes._forward));
 
-		Run("set Player StateManager _aiming false", "step");
+		Run(State("_aiming false"), "step");
 		Assert.Equal(1, animator.GetFloat(AnimatorHashes._forward));
 		Run("call Player Animator Play 3 3", "step");
 		Assert.True(states._fighting);
-		Run("call Player Animator Play Idle 3", "set Player StateManager _vertical 0", "step");
+		Run("call Player Animator Play Idle 3", State("_vertical 0"), "step");
 		Assert.False(states._fighting);
 		Assert.Equal(0, animator.GetFloat(AnimatorHashes._forward));
 	}
@@ -210,7 +210,7 @@ public class JobTests : SceneTest {
 	[Fact]
 	public void HoldingFireShootsPooledBulletsAtTheLookHitPoint() {
 		string output = Gameplay(0, ObjectiveOk, "call Player PlayerWeaponManager stateSetup Gun",
-			"set Player StateManager _lookHitPosition 0.3,1.4,10.5", "set Player StateManager _shoot true", "step");
+			State("_lookHitPosition 0.3,1.4,10.5"), State("_shoot true"), "step");
 		Transform bullet = Engine.objects.Single(o => o.name == "Bullet" && o.activeSelf).transform;
 		Assert.Equal(Find("BulletSpawn").transform.position, bullet.position);
 		Assert.True(Vector3.Angle(bullet.forward, new Vector3(0, 0, 1)) < 0.01f);
@@ -231,17 +231,17 @@ public class JobTests : SceneTest {
 		Transform holder = Find("WeaponHolder").transform;
 		Assert.True(ik._lookWeight < 0.01f);
 
-		Run("set Player StateManager _aiming true", "set Player StateManager _lookPosition 0,1.5,10", "step 30");
+		Run(State("_aiming true"), State("_lookPosition 0,1.5,10"), "step 30");
 		Assert.True(ik._lookWeight > 0.9f);
 		Assert.Equal(ik._lookWeight, animator.GetIKPositionWeight(AvatarIKGoal.RightHand));
 		Assert.Equal(Find("RightHandTarget").transform.position, animator.GetIKPosition(AvatarIKGoal.RightHand));
 		Assert.Equal(Find("RightShoulder").transform.position, holder.position);
 		Assert.True(Vector3.Angle(holder.forward, new Vector3(0, 1.5f, 10) - holder.position) < 5);
 
-		Run("set Player StateManager _lookPosition 0,1.5,-10", "step 100");
+		Run(State("_lookPosition 0,1.5,-10"), "step 100");
 		Assert.True(ik._lookWeight < 0.01f);
 
-		Run("call Player PlayerWeaponManager stateSetup Fist", "set Player StateManager _lookPosition 0,1.5,10", "step 100");
+		Run("call Player PlayerWeaponManager stateSetup Fist", State("_lookPosition 0,1.5,10"), "step 100");
 		Assert.True(ik._lookWeight < 0.01f);
 	}
 
@@ -262,9 +262,8 @@ public class JobTests : SceneTest {
 
 	[Fact]
 	public void CharacterSoundsPlayOnTheirSources() {
-		string output = Gameplay(0, "call Player CharacterAudioManager footStepsSoundManager", "call Player CharacterAudioManager PlaySound 1",
-			"call Player CharacterAudioManager PlaySound 0", "call Player CharacterAudioManager playGunSound",
-			"call Player CharacterAudioManager playEffect Aim", "call Player CharacterAudioManager NeckBreak", "call Player CharacterAudioManager playHitClips");
+		string[] calls = { "footStepsSoundManager", "PlaySound 1", "PlaySound 0", "playGunSound", "playEffect Aim", "NeckBreak", "playHitClips" };
+		string output = Gameplay(0, calls.Select(c => "call Player CharacterAudioManager " + c).ToArray());
 		Assert.Matches("FootstepsAudio: Step1\nAnimatorAudio: Punch\nShootingAudio: Shoot\nGeneralAudio: Aim\nGeneralAudio: NeckBreak\nGeneralAudio: Hit[12]\n$", output);
 	}
 }

@@ -72,32 +72,32 @@ public class RuleTests : SceneTest {
 	[Fact]
 	public void AnEmptyGunClicksOnceReloadsOnTheNextPullAndLettingGoFiresAtOnce() {
 		string output = Gameplay(0, ObjectiveOk, "call Player PlayerWeaponManager stateSetup Gun", "set Player HandleShooting _currentBullts 0",
-			"set Player StateManager _shoot true", "step 8");
+			State("_shoot true"), "step 8");
 		Assert.Equal("GeneralAudio: Empty_Gun\nGeneralAudio: ReloadGun\n", Regex.Replace(output, "Ads.*\n", ""));
 		Assert.Equal(3, Get<HandleShooting>("Player")._currentBullts);
 		Assert.True(Get<Animator>("Player").GetBool(AnimatorHashes._reload));
 
-		output = Run("set Player StateManager _shoot false", "step", "set Player StateManager _shoot true", "step");
+		output = Run(State("_shoot false"), "step", State("_shoot true"), "step");
 		Assert.Equal("ShootingAudio: Shoot\n", output);
 	}
 
 	[Fact]
 	public void FootstepsSoundAtTheCrouchWalkAndRunThresholdsAndCycleTheClips() {
 		string step = "call Player CharacterAudioManager footStepsSoundManager";
-		Gameplay(0, "set Player StateManager _crouching true");
+		Gameplay(0, State("_crouching true"));
 		Assert.Equal("", Run(step, step));
-		string output = Run(step, "set Player StateManager _crouching false",
-			"set Player StateManager _walk true", step, step, "set Player StateManager _walk false", step, step);
+		string output = Run(step, State("_crouching false"),
+			State("_walk true"), step, step, State("_walk false"), step, step);
 		Assert.Equal("FootstepsAudio: Step1\nFootstepsAudio: Step2\nFootstepsAudio: Step3\nFootstepsAudio: Step1\n", output);
 	}
 
 	[Fact]
 	public void ForwardSpeedHoldsWhileFightingAndStrafesWhenThePlayerCantRun() {
-		Gameplay(0, ObjectiveOk, "set Player StateManager _vertical 1", "step", "call Player Animator Play 1 3", "set Player StateManager _vertical 0", "step");
+		Gameplay(0, ObjectiveOk, State("_vertical 1"), "step", "call Player Animator Play 1 3", State("_vertical 0"), "step");
 		Animator animator = Get<Animator>("Player");
 		Assert.Equal(1, animator.GetFloat(AnimatorHashes._forward));
 
-		Run("set Player StateManager _canRun false", "set Player StateManager _horizontal -0.4", "set Player StateManager _vertical 0.7", "step");
+		Run(State("_canRun false"), State("_horizontal -0.4"), State("_vertical 0.7"), "step");
 		Assert.Equal(0.7f, animator.GetFloat(AnimatorHashes._forward));
 		Assert.Equal(-0.4f, animator.GetFloat(AnimatorHashes._sideways));
 	}
@@ -105,7 +105,7 @@ public class RuleTests : SceneTest {
 	[Fact]
 	public void NoAttackWhileCrouchingOrTakingDown() {
 		Gameplay(0, ObjectiveOk, Manager("OnCrouching"), Manager("OnWeapon"), Manager("OnCrouching"),
-			"set Player StateManager _takingDown true", Manager("OnWeapon"));
+			State("_takingDown true"), Manager("OnWeapon"));
 		Assert.False(Get<Animator>("Player").GetBool(AnimatorHashes._punchCombo));
 	}
 }

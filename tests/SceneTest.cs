@@ -36,6 +36,8 @@ public abstract class SceneTest {
 	// A call of a Gamemanager method, as a button of the Gameplay scene makes it.
 	protected static string Manager(string methodAndArgs) => "call GameManager Gamemanager " + methodAndArgs;
 	protected static readonly string ObjectiveOk = Manager("OnObjectiveOK");
+	// A change of the player's state, as the input makes it.
+	protected static string State(string fieldAndValue) => "set Player StateManager " + fieldAndValue;
 
 	protected static bool On(string name) => Find(name).activeSelf;
 	protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name);

@@ -81,9 +81,9 @@ namespace UnityEngine {
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+	public class SerializeField : Attribute { }
+	public class HideInInspector : Attribute { }
+	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
 	/// <summary>
 	/// The stand-in's own player loop: the scenes by name in build order, the loaded scene's objects,
