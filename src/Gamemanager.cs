@@ -402,6 +402,7 @@ public class Gamemanager : MonoBehaviour {
 
 	public void OnResume(){
 
+		CancelInvoke("pasue_ads");
 		if (PlayerPrefs.GetInt("Remove Adds", 0) == 0)
 		{
 			AdsManager.Instance.hideNativeAd ();

@@ -141,6 +141,8 @@ public class JobTests : SceneTest {
 		output = Run(Manager("OnResume"));
 		Assert.Contains("Ads: hide native ad\nAds: hide banner", output);
 		Assert.True(!On("Pause") && Get<Camera_Follow>("CameraHold").enabled && Time.timeScale == 1);
+		Run(Manager("OnPause"), "step 5", Manager("OnResume"), "step 30");
+		Assert.Equal(1, Time.timeScale);
 
 		GameObject player = Find("Player");
 		Run(Manager("OnRestart"));

@@ -38,6 +38,7 @@ namespace UnityEngine {
 
 		// Runs the method after that many seconds of scaled time.
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
 		public static void print(object message) => Console.WriteLine(message);
 	}
 
