@@ -93,10 +93,10 @@ public class CharacterAudioManager : MonoBehaviour {
 	}
 
 
-	void playFootStepSound(float _soundThreshHold){
+	void playFootStepSound(float _soundThreshold){
 		// A step sounds once the counter reaches the threshold; a smaller threshold gives faster
 		// steps.
-		if (_localLengthCount >= _soundThreshHold) {
+		if (_localLengthCount >= _soundThreshold) {
 			
 			_footStepsAudioSource.PlayOneShot(_playerFootStepClips[_localFootStepIndex]);
 

@@ -125,7 +125,7 @@ public class Gamemanager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		handlePrisonAlertLightning();
+		handlePrisonAlertLighting();
 		countdownTimer();
 	}
 
@@ -187,7 +187,7 @@ public class Gamemanager : MonoBehaviour {
 
 	#endregion
 	
-	#region GameState Decisons
+	#region GameState Decisions
 
 	public void OnGameDecision(GameStates _state){
 
@@ -252,7 +252,7 @@ public class Gamemanager : MonoBehaviour {
 
 	#region prison LockStatus
 
-	void handlePrisonAlertLightning(){
+	void handlePrisonAlertLighting(){
 
 		if (!_alarmStatus) {
 		
@@ -356,7 +356,7 @@ public class Gamemanager : MonoBehaviour {
 
 
 
-	void DialogWindow(Dialogs  _localDialog, bool _windowStatus){ //Deactictivates and Activates Game Dialog Windows
+	void DialogWindow(Dialogs  _localDialog, bool _windowStatus){ //Deactivates and Activates Game Dialog Windows
 
 		GameObject _tempDialog = _dialogs[(int)_localDialog];
 
@@ -365,7 +365,7 @@ public class Gamemanager : MonoBehaviour {
 		// shared panel.
 		_tempDialog.transform.parent.parent.gameObject.SetActive(_windowStatus);
 	}
-	#region GenralButtons
+	#region General Buttons
 
 	public void OnPause(){
 

@@ -29,7 +29,7 @@ public class IkHandler : MonoBehaviour {
 	Transform _aimHelper;
 
 	HandleAnimations _localAnimationsHandler;
-	InputHandler _localIputHandler;
+	InputHandler _localInputHandler;
 
 	void Start () {
 		// A helper object that smooths the aim point; it is never parented or destroyed here.
@@ -37,7 +37,7 @@ public class IkHandler : MonoBehaviour {
 		_anim = GetComponent<Animator>();
 		_states = GetComponent<StateManager>();
 		_localAnimationsHandler = GetComponent<HandleAnimations>();
-		_localIputHandler = GetComponent<InputHandler>();
+		_localInputHandler = GetComponent<InputHandler>();
 	}	
 	void Update(){
 	// Code written for IK shoulder manipulation
@@ -108,17 +108,17 @@ public class IkHandler : MonoBehaviour {
 				_anim.SetIKPositionWeight(AvatarIKGoal.LeftHand, leftHandValue);
 				// Needs _enemyReference set by the input handler before the takedown animation
 				// starts.
-				_anim.SetIKPosition (AvatarIKGoal.LeftHand, _localIputHandler._enemyReference._enemyTakeDownLeftHand.position);
+				_anim.SetIKPosition (AvatarIKGoal.LeftHand, _localInputHandler._enemyReference._enemyTakeDownLeftHand.position);
 			
 				_anim.SetIKRotationWeight(AvatarIKGoal.LeftHand, leftHandValue);
-				_anim.SetIKRotation (AvatarIKGoal.LeftHand, _localIputHandler._enemyReference._enemyTakeDownLeftHand.rotation);
+				_anim.SetIKRotation (AvatarIKGoal.LeftHand, _localInputHandler._enemyReference._enemyTakeDownLeftHand.rotation);
 			
 			
 				_anim.SetIKPositionWeight(AvatarIKGoal.RightHand, rightHandValue);
-				_anim.SetIKPosition (AvatarIKGoal.RightHand, _localIputHandler._enemyReference._enemyTakeDownRightHand.position);
+				_anim.SetIKPosition (AvatarIKGoal.RightHand, _localInputHandler._enemyReference._enemyTakeDownRightHand.position);
 			
 				_anim.SetIKRotationWeight(AvatarIKGoal.RightHand, rightHandValue);
-				_anim.SetIKRotation (AvatarIKGoal.RightHand, _localIputHandler._enemyReference._enemyTakeDownRightHand.rotation);
+				_anim.SetIKRotation (AvatarIKGoal.RightHand, _localInputHandler._enemyReference._enemyTakeDownRightHand.rotation);
 			} else {
 				_states._takingDown = false;
 			}
