@@ -96,7 +96,7 @@ public class Gamemanager : MonoBehaviour {
 		// Throws if the saved level is beyond the _levels array.
 		Levels _level = _levels[_levelNumber];
 
-		_playerMapMark.transform.localScale = _level._playerMapMarkScale;
+		_playerMapMark.localScale = _level._playerMapMarkScale;
 
 		_loseOnAlarm = _level._alarmLose;
 

@@ -59,10 +59,9 @@ public class HandleAnimations : MonoBehaviour {
 				return;
 			
 			float _m = Mathf.Abs(_states._horizontal) + Mathf.Abs(_states._vertical);
-			bool _walk = _states._walk;
 			// Any input becomes a fixed speed: 0.5 when walking or aiming, 1 when running. For
 			// example, input 0.3 while running gives 1.
-			_m = _m>0?(_walk || _states._aiming)?.5f:1f:_m;
+			_m = _m>0?(_states._walk || _states._aiming)?.5f:1f:_m;
 			_anim.SetFloat(AnimatorHashes._forward, _m, .1f, Time.deltaTime);
 
 		}

@@ -89,7 +89,7 @@ public class IkHandler : MonoBehaviour {
 		
 		_aimHelper.position = Vector3.Lerp(_aimHelper.position, _states._lookPosition, Time.deltaTime * 5);
 		_weaponHolder.LookAt(_aimHelper.position);
-		_rightHandIkTarget.parent.transform.LookAt(_aimHelper.position);
+		_rightHandIkTarget.parent.LookAt(_aimHelper.position);
 	
 	}
 
@@ -128,9 +128,8 @@ public class IkHandler : MonoBehaviour {
 
 		_anim.SetLookAtWeight(_lookWeight, _bodyWeight, _headWeight, _headWeight, _clampWeight);
 		
-		Vector3 _pos = _states._lookPosition;
 		// An override target, if set, takes priority over the state's look position.
-		_anim.SetLookAtPosition(_overrideLookTarget != null ? _overrideLookTarget.position : _pos);
+		_anim.SetLookAtPosition(_overrideLookTarget != null ? _overrideLookTarget.position : _states._lookPosition);
 		
 		
 		if (_leftHandIkTarget)
