@@ -88,7 +88,7 @@ public class Gamemanager : MonoBehaviour {
 	void initializeLevel(){
 
 		// The next button is hidden from level 14 onward, treated as the last level.
-		_nextButton.SetActive(PlayerPrefs.GetInt("Level",0)>=14?false:true);
+		_nextButton.SetActive(PlayerPrefs.GetInt("Level",0)<14);
 
 		_alarmStatus = false;
 		int _levelNumber = PlayerPrefs.GetInt("Level",0);
@@ -304,13 +304,13 @@ public class Gamemanager : MonoBehaviour {
 
 	public void OnCrouching(){
 	
-		StateManager._instance._crouching = StateManager._instance._crouching ? false : true;
+		StateManager._instance._crouching = !StateManager._instance._crouching;
 		_crouchingSprite.defaultColor = StateManager._instance._crouching ? Color.red : Color.white;
 	}
 
 	public void OnRunning(){
 	
-		StateManager._instance._walk = StateManager._instance._walk ? false : true;
+		StateManager._instance._walk = !StateManager._instance._walk;
 		_runningSprite.defaultColor =  StateManager._instance._walk ? Color.white : Color.red;
 	}
 
